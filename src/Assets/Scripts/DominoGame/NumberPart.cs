@@ -1,0 +1,7 @@
+using UnityEngine;
+public class NumberPart : MonoBehaviour
+{
+	public int num;
+
+	public bool isDisabled;
+}
