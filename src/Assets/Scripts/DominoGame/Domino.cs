@@ -38,9 +38,9 @@ public class Domino : MonoBehaviour
 				pos.x += (i*2 - 1) * ((parts[0].num == parts[1].num ? 0.5f : 1) + (isDouble ? 0.5f : 1));
 				// Turned when the selected domino's half that meets this one is its second number
 				bool turned = (i == 0 ? gameScr.pNo2 : gameScr.pNo1) != parts[i].num;
-				GameObject go = Instantiate(gameScr.emptyDomino, pos, Quaternion.Euler(new Vector3(0, isDouble ? 90 : (turned ? 180 : 0), 0)));
-				go.GetComponent<Domino>().joinPart = parts[i];
-				go.GetComponent<Domino>().side = i;
+				Domino place = Instantiate(gameScr.emptyDomino, pos, Quaternion.Euler(new Vector3(0, isDouble ? 90 : (turned ? 180 : 0), 0))).GetComponent<Domino>();
+				place.joinPart = parts[i];
+				place.side = i;
 			}
 		}
 	}
