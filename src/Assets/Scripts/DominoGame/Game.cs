@@ -69,10 +69,8 @@ public class Game : MonoBehaviour
 		p1sp.x += newx;
 		float newz = ((dno-1) * -1.4f)/2;
 		p2sp.z += newz;
-		float newz3 = ((dno-1) * -1.4f)/2;
-		p3sp.z += newz3;
-		float newx4 = ((dno-1) * -1.4f)/2;
-		p4sp.x += newx4;
+		p3sp.z += newz;
+		p4sp.x += newx;
 
 		for (int i=0; i<dno; i++)
 		{
